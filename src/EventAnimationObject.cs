@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class EventAnimationObject : EventProgress {
+    private const string StartAnimationName = "1";
+    private const string CompleteAnimationName = "0";
+    [SerializeField] private Animator animator;
+
+    protected void StartAnimation() {
+        // Triggers the same name as StartAnimationName.
+        animator.SetTrigger("1");
+    }
+
+    protected override void OnEnable() {
+        // An already solved puzzle jumps to its finished pose when it is shown again, instead of
+        // replaying the animation.
+        if (IsAchieved) {
+            animator.SetTrigger(CompleteAnimationName);
+        }
+        base.OnEnable();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+
+/// <summary>
+/// Adds nothing of its own; all behaviour is inherited from EventProgress.
+/// </summary>
+public class _EventProgress1024 : EventProgress
+{
+
+}

@@ -1,0 +1,11 @@
+using Xunit;
+
+public class SmokeTests : GameTest
+{
+    [Fact]
+    public void ExampleReachesMain()
+    {
+        StartMain();
+        Assert.NotNull(Game);
+    }
+}

@@ -16,7 +16,6 @@ public class _EventProgress1004 : EventCopeItem {
     }
 
     protected override void OnCopeCorrect() {
-        AchieveProgress();
         GameController.DisableDefaultController();
         // 背景を変える演出
         FadeManager.instance.FadeOut(0.5f, () => {
@@ -24,7 +23,7 @@ public class _EventProgress1004 : EventCopeItem {
             GameController.EnableDefaultController();
             FadeManager.instance.FadeIn(0.5f, () => { });
         });
-        // The base method does not achieve again, since the progress is already marked above.
+        // The base method achieves the progress, once.
         base.OnCopeCorrect();
     }
 }

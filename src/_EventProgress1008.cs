@@ -19,7 +19,6 @@ public class _EventProgress1008 : EventCopeItem
 	{
 		this.Key.SetActive(true);
 		this.keyAnimator.SetTrigger("1");
-		this.AchieveProgress();
 		base.OnCopeCorrect();
 	}
 }

@@ -22,7 +22,6 @@ public class _EventProgress1017 : EventCopeItem
 	{
 		this.Key.SetActive(true);
 		this.keyAnimator.SetTrigger("1");
-		this.AchieveProgress();
 		base.OnCopeCorrect();
 	}
 }

@@ -13,10 +13,10 @@ public static class Scenes
     public static void Register(Action<GameObject> more = null)
     {
         GameObject[] managers = Managers();
-        Host.RegisterScene("Title", () => Title(managers));
+        Host.RegisterScene("Title", () => BuildTitle(managers));
         Host.RegisterScene("Main", () =>
         {
-            GameObject gameController = Main();
+            GameObject gameController = BuildMain();
             if (more != null) more(gameController);
         });
     }
@@ -72,7 +72,7 @@ public static class Scenes
         };
     }
 
-    private static void Title(GameObject[] managers)
+    private static void BuildTitle(GameObject[] managers)
     {
         Loader loader = Add<Loader>("Loader");
         loader.gameManager = managers[0];
@@ -96,7 +96,7 @@ public static class Scenes
 
     /// <summary>The screen's controllers and their UI, the player, two move points joined by a door, a key,
     /// a desk spot holding a note, a box that takes the key, and the exit 1036.</summary>
-    private static GameObject Main()
+    private static GameObject BuildMain()
     {
         GameController game = Add<GameController>("GameController");
         game.tag = "GameController";

@@ -77,7 +77,7 @@ namespace UnityEngine
         public static void Press(float x, float y)
         {
             Input.mousePosition = new Vector3(x, y, 0);
-            Input.down = Input.held = true;
+            Input.down = true;
             Frame();
             Input.down = false;
         }
@@ -85,7 +85,6 @@ namespace UnityEngine
         public static void Release()
         {
             Input.up = true;
-            Input.held = false;
             Frame();
             Input.up = false;
         }
@@ -119,7 +118,7 @@ namespace UnityEngine
             Resources.assets.Clear();
             Application.openedURLs.Clear();
             Application.platform = RuntimePlatform.LinuxPlayer;
-            Input.down = Input.up = Input.held = false;
+            Input.down = Input.up = false;
             AdManager.IsHidden = false;
             SocialConnector.SocialConnector.shared.Clear();
         }

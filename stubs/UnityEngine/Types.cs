@@ -111,11 +111,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static bool down, up, held;
+        internal static bool down, up;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) { return down; }
         public static bool GetMouseButtonUp(int button) { return up; }
-        public static bool GetMouseButton(int button) { return held; }
     }
 
     public struct Ray

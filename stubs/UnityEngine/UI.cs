@@ -50,7 +50,7 @@ namespace UnityEngine.UI
 
     public class Text : MonoBehaviour
     {
-        public string text = string.Empty;
+        public string text;
     }
 
     public class Image : MonoBehaviour

@@ -70,9 +70,9 @@ namespace UnityEngine
             if (gameObject.destroyed) return;
             foreach (Transform child in gameObject.transform.children.ToArray()) Destroy(child.gameObject);
             gameObject.transform.parent = null;
+            objects.Remove(gameObject);
             gameObject.destroyed = true;
             gameObject.components.ForEach(c => c.destroyed = true);
-            objects.Remove(gameObject);
         }
 
         /// <summary>Serialized arrays, lists and strings start empty, never null, as Unity's serializer leaves them.</summary>

@@ -28,7 +28,7 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj is GameObject gameObject) Engine.Destroy(gameObject);
-            else if (obj is Component component) { component.destroyed = true; component.gameObject.components.Remove(component); }
+            else if (obj is Component component) { component.gameObject.components.Remove(component); component.destroyed = true; }
             else if (!ReferenceEquals(obj, null)) obj.destroyed = true;
         }
 

@@ -40,24 +40,18 @@ public class ItemController : MonoBehaviour {
     }
 
     public void AddItem(Item item) {
-        ItemCsv csv = CsvManager.GetCsv<ItemCsv>();
-        csv.Masters.Add(item);
-        csv.Save();
-        ShowCells();
+        CsvManager.GetCsv<ItemCsv>().Masters.Add(item);
+        SaveItems();
     }
 
     public void DeleteItem(ItemCell cell) {
-        ItemCsv csv = CsvManager.GetCsv<ItemCsv>();
-        csv.Masters.Remove(cell.Item);
-        csv.Save();
-        ShowCells();
+        CsvManager.GetCsv<ItemCsv>().Masters.Remove(cell.Item);
+        SaveItems();
     }
 
     public void DeleteUniqueItem(string itemId) {
-        ItemCsv csv = CsvManager.GetCsv<ItemCsv>();
-        csv.Masters.RemoveAll(item => item.Id == itemId);
-        csv.Save();
-        ShowCells();
+        CsvManager.GetCsv<ItemCsv>().Masters.RemoveAll(item => item.Id == itemId);
+        SaveItems();
     }
 
     /// <summary>
@@ -98,6 +92,11 @@ public class ItemController : MonoBehaviour {
         } else {
             SelectedCell = cell;
         }
+    }
+
+    private void SaveItems() {
+        CsvManager.GetCsv<ItemCsv>().Save();
+        ShowCells();
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ public class CsvBase<T> where T : Entity, new() {
     public void Save() {
         IEnumerable<string> rows = Masters.Select(entity => string.Join(",", columns.Select(column => {
             object value = typeof(T).GetProperty(column)?.GetValue(entity);
-            return value is List<string> list ? string.Join("/", list) : System.Convert.ToString(value);
+            return value is List<string> list ? string.Join("/", list) : System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
         })));
         File.WriteAllLines(SavePath, new[] { string.Join(",", columns) }.Concat(rows));
     }

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using System;
 using System.Reflection;
+using System.Globalization;
 
 /// <summary>
 /// Base of every CSV row; each column name is matched to a property of the same name by reflection.
@@ -47,7 +48,7 @@ public class Entity {
         } else if (info.PropertyType == typeof(double)) {
             double doubleValue = 0;
             if (!string.IsNullOrEmpty(value)) {
-                doubleValue = double.Parse(value);
+                doubleValue = double.Parse(value, CultureInfo.InvariantCulture);
             }
             info.SetValue(this, doubleValue, null);
         } else if (info.PropertyType == typeof(ConditionType)) {

@@ -271,7 +271,7 @@ public class GameManager : MonoBehaviour
 
     IEnumerator WaitAndShare(float wait, string path)
     {
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(wait);
         // StoreURL is empty outside iOS and Android.
         SocialConnector.SocialConnector.Share(_ShareText, StoreURL, path);
     }

@@ -38,13 +38,13 @@ public class MoveLiner : MonoBehaviour
     /// <param name="position">終点座標</param>
     public void MoveTo(Vector3 position, System.Action moveFinish)
     {
-        //enabledにして動く状態にする
-        enabled = true;
-
-        // Stored before enabling has effect only on the next enable; if the component is already
+        // Stored before enabling, so OnEnable starts toward this target; if the component is already
         // enabled, the move keeps its old start time and start point.
         endPosition = position;
         MoveFinish = moveFinish;
+
+        //enabledにして動く状態にする
+        enabled = true;
     }
 
     /// <summary>

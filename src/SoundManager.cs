@@ -10,7 +10,7 @@ public class SoundManager : MonoBehaviour {
 
     private void Awake() {
         if (instance == null) instance = this;
-        else if (instance != this) Destroy(gameObject);
+        else if (instance != this) { Destroy(gameObject); return; }
         DontDestroyOnLoad(gameObject);
 
         InitManager();

@@ -134,6 +134,10 @@ public class RoomTests : GameTest
         Assert.Same(GameManager.FpsCamera, Game.ObjectController.TargetCamera);
         Assert.Equal((4f, 0f), (p.position.z, Y("PlayerCamera")));
         Assert.Contains("PointB", File.ReadAllText(Path.Combine(DataPath, "Settings.csv")));
+        MoveLiner snap = Host.Make("Snap").AddComponent<MoveLiner>();
+        bool done = false;
+        snap.MoveTo(new Vector3(0, 0, 5), () => done = true);
+        Assert.Equal((true, 5f), (done, snap.transform.position.z));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -57,6 +58,7 @@ public class TitleTests : GameTest
         Assert.True(AdManager.IsHidden);
         Host.LoadScene("Title");
         Host.Frame();
+        Object.Instantiate(Find<Loader>("Loader").soundManager);
         Assert.Equal(new[] { 1, 1, 1, 1, 1 }, Managers());
         Assert.Same(manager, GameManager.instance);
         Assert.Equal(0, Application.targetFrameRate);
@@ -234,8 +236,17 @@ public class TitleTests : GameTest
         Settings s = GameManager.Settings;
         Assert.Equal(("1", "Hall", "PointB", 3, false, true), (s.Id, s.Place, s.Point, s.Direction, s.Sound, s.TurnAnimation));
         Assert.Equal(new[] { "key|Small key|2", "nail||0" }, CsvManager.GetCsv<ItemCsv>().Masters.Select(i => i.Id + "|" + i.Name + "|" + i.State));
-        Write("Row", "Id,L,D,C\n1,a/b,1.5,Not\n2,,,");
-        new RowCsv().Save();
-        Assert.Equal(new[] { "1|a,b|1.5|Not", "2||0|Unknown" }, new RowCsv().Masters.Select(r => r.Id + "|" + string.Join(",", r.L) + "|" + r.D + "|" + r.C));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        List<Row> rows;
+        try
+        {
+            // A comma is the decimal separator here.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Write("Row", "Id,L,D,C\n1,a/b,1.5,Not\n2,,,");
+            new RowCsv().Save();
+            rows = new RowCsv().Masters;
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(new[] { "1|a,b|1.5|Not", "2||0|Unknown" }, rows.Select(r => r.Id + "|" + string.Join(",", r.L) + "|" + r.D + "|" + r.C));
     }
 }

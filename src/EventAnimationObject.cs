@@ -6,8 +6,7 @@ public class EventAnimationObject : EventProgress {
     [SerializeField] private Animator animator;
 
     protected void StartAnimation() {
-        // Triggers the same name as StartAnimationName.
-        animator.SetTrigger("1");
+        animator.SetTrigger(StartAnimationName);
     }
 
     protected override void OnEnable() {

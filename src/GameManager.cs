@@ -183,7 +183,7 @@ public class GameManager : MonoBehaviour
 	public static string Android_ReviewURL
 	{
         get {
-            return "https://play.google.com/store/apps/details?id=" + instance._AndroidId;
+            return _Android_ReviewURL + instance._AndroidId;
         }
 	}
 
@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
 	{
         get
         {
-            return  "https://play.google.com/store/apps/details?id=" + instance._AndroidId;
+            return _Android_StoreURL + instance._AndroidId;
         }
 	}
 

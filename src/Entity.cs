@@ -42,7 +42,7 @@ public class Entity {
             if (!string.IsNullOrEmpty(value)) {
                 // Only "1", "True" and "true" give true; any other text, such as "TRUE", gives
                 // false.
-                boolValue = value == "1" || value == "True" || value == "true" ? true : false;
+                boolValue = value == "1" || value == "True" || value == "true";
             }
             info.SetValue(this, boolValue, null);
         } else if (info.PropertyType == typeof(double)) {

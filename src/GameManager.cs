@@ -252,13 +252,10 @@ public class GameManager : MonoBehaviour
 			// A missing Icon/icon resource throws here, and GetPixels needs the texture to be
 			// readable.
 			Texture2D icon = Resources.Load<Texture2D>("Icon/icon");
-			int width = icon.width;
-			int height = icon.height;
 			// The RGB24 copy drops alpha, which JPEG cannot store.
-			var texture = new Texture2D(width, height, TextureFormat.RGB24, false);
+			var texture = new Texture2D(icon.width, icon.height, TextureFormat.RGB24, false);
 			texture.SetPixels(icon.GetPixels());
-			byte[] b = texture.EncodeToJPG();
-			File.WriteAllBytes(path, b);
+			File.WriteAllBytes(path, texture.EncodeToJPG());
 			waitTime = 0.5f;
 		}
 

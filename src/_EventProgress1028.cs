@@ -239,11 +239,11 @@ public class _EventProgress1028 : EventAnimationObject
 		{
 			return;
 		}
-		EventProgress tempProgress = this.CubeProgresses[index];
-		string tempId = this.CubeIds[index];
-		if (index != -1 && !tempProgress.IsAchieved && controller.IsSelectedItem(tempId))
+		EventProgress cubeProgress = this.CubeProgresses[index];
+		string cubeId = this.CubeIds[index];
+		if (index != -1 && !cubeProgress.IsAchieved && controller.IsSelectedItem(cubeId))
 		{
-			controller.DeleteUniqueItem(tempId);
+			controller.DeleteUniqueItem(cubeId);
 			this.CubeProgresses[index].AchieveProgress();
 			this.CubeObjects[value].SetActive(true);
 		}
